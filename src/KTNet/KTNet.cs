@@ -85,7 +85,8 @@ namespace KTNet
 					Socket socket = udp.Client;
 					Int32 constIOC_VENDOR = SIO_UDP_CONNRESET;
 					Byte[] justFalse = new Byte[4];
-					socket.IOControl(constIOC_VENDOR, justFalse, null);
+					try { socket.IOControl(constIOC_VENDOR, justFalse, null); }
+					catch (SocketException) { }
 
 				
 					RecvThread = new Thread(new ThreadStart(this.RecvUdpThread));

@@ -13,6 +13,7 @@ namespace VelviRio
 {
 	using BriveRel;
 	using Gps;
+	using Utility = BriveRel.Utility;
 
 	internal class Net
 	{
