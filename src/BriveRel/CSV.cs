@@ -70,7 +70,7 @@ namespace BriveRel
                     Buf = String.Substring(0, i);
                     Buf2 = Buf.Replace("\"\"", "\"");
                     Buf = Buf2;
-                    String = String.Substring(i + 1);
+                    String = String.Substring(Math.Min(i + 1, String.Length));
                     // Text between the closing quote and the next comma is dropped.
                     i = String.IndexOf(",");
                     if (i != -1)

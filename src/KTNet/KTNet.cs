@@ -36,8 +36,8 @@ namespace KTNet
 		TcpClient tcp = null;
 
 		UdpClient udp = null;
-		int WriteTimeout = 0;
-		Int32 ReadTimeout = 0;
+		int WriteTimeout = Timeout.Infinite;
+		Int32 ReadTimeout = Timeout.Infinite;
 
         public delegate void ToMainFormEventHandler(String strRcvAddr, String strRcvPort, Byte[] sender, int Length);
         public event ToMainFormEventHandler CallbackMainForm;

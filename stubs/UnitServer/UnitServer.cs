@@ -62,7 +62,7 @@ namespace UnitServer
             m_Udp.Close();
         }
 
-        static byte[] Frame(string lines)
+        public static byte[] Frame(string lines)
         {
             byte[] body = Encoding.UTF8.GetBytes(lines);
             byte[] frame = new byte[body.Length + 2];

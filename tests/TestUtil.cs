@@ -1,0 +1,63 @@
+using System;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+// Forms and the UDP port 24100 are shared by the whole process: no test runs beside another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    [CollectionDefinition("Udp24100")]
+    public class Udp24100 { }
+
+    static class TestUtil
+    {
+        public static string ReportFile
+        {
+            get { return System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Reports.txt"); }
+        }
+
+        /// <summary>
+        /// Runs the message loop until done() holds or the time is up.
+        /// </summary>
+        public static bool Pump(Func<bool> done, int seconds)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                if (done())
+                    return true;
+                Thread.Sleep(20);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Answers the next file dialog (under Mono an ordinary Form) with path, from a timer.
+        /// </summary>
+        public static void AnswerFileDialog(string path)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
+                {
+                    if (f.GetType().FullName.Contains("CommonDialog") && f.AcceptButton != null)
+                    {
+                        timer.Stop();
+                        foreach (Control c in f.Controls)
+                        {
+                            if (c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown)
+                                c.Text = path;
+                        }
+                        ((Button)f.AcceptButton).PerformClick();
+                    }
+                }
+            };
+            timer.Start();
+        }
+    }
+}
