@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
@@ -89,7 +90,7 @@ namespace UnitServer
                 m_Udp.BeginReceive(OnReceive, null);
                 return;
             }
-            bool ok = Convert.ToBase64String(data) == Convert.ToBase64String(m_Hash);
+            bool ok = data.SequenceEqual(m_Hash);
             if (ok)
             {
                 lock (m_Clients)
