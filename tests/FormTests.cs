@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Drawing;
 using System.IO;
@@ -113,6 +114,10 @@ namespace Tests
                 "1,\"00042\",\"本部\",\"IP500M\",\"5\",\"00FF00\"",
                 "2,\"\",\"a\"\"b\",\"IP500H\",\"1\",\"FF0000\"",
                 "3,\"\",\"\",\"IP500H\",\"1\",\"FF0000\"" }, lines);
+
+            Func<string> message = TestUtil.CloseMessageBox();
+            FileMenu(1, Path.Combine(path + ".missing", "book.csv"));
+            Assert.Equal(PMIP500.Properties.Resources.StringTitle, message());
         }
 
         [Fact]
@@ -128,6 +133,12 @@ namespace Tests
                 "3,\"9\",\"未完",
                 "9,5,範囲外" }, Encoding.GetEncoding("Shift_JIS"));
             FileMenu(0, path);
+            using (new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            {
+                Func<string> message = TestUtil.CloseMessageBox();
+                FileMenu(0, path);
+                Assert.Equal(PMIP500.Properties.Resources.StringTitle, message());
+            }
             File.Delete(path);
             ((Button)m_Form.Controls["Okbutton"]).PerformClick();
 

@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Reflection;
 using Gps;
 using GpsTransform;
 using Xunit;
@@ -87,6 +89,35 @@ namespace Tests
             Assert.Equal(jgd, new Point(lon, lat));
             m_Tky.ToJgd1(m_Jgd.X, m_Jgd.Y, out lon, out lat);
             Assert.Equal(jgd, new Point(lon, lat));
+        }
+
+        [Fact]
+        public void TableShiftsEachAxisByItsOwnValue()
+        {
+            // The four table cells around 43.04N 141.31E (keys as GetMeshData looks them up),
+            // each shifting latitude by +11" and longitude by -9".
+            IDictionary table = (IDictionary)typeof(TKY2JGD).GetField("m_MeshDataMap", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Type cell = typeof(TKY2JGD).GetNestedType("CMeshData", BindingFlags.NonPublic);
+            int[] codes = { 644142, 644143, 644152, 644153 };
+            foreach (int code in codes)
+                table.Add(code, Activator.CreateInstance(cell, -9.0, 11.0));
+            try
+            {
+                Point tky = new Point(508716000, 154944000);
+                Point jgd = new Point(tky.X - 9000, tky.Y + 11000);
+                int lon, lat;
+                Assert.True(m_Tky.ToJgd1(tky.X, tky.Y, out lon, out lat));
+                Assert.Equal(jgd, new Point(lon, lat));
+                Assert.Equal(jgd, m_Tky.ToJgd(tky));
+                Assert.True(m_Tky.ToTky1(jgd.X, jgd.Y, out lon, out lat));
+                Assert.Equal(tky, new Point(lon, lat));
+                Assert.Equal(tky, m_Tky.ToTky(jgd));
+            }
+            finally
+            {
+                foreach (int code in codes)
+                    table.Remove(code);
+            }
         }
     }
 }

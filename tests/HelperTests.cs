@@ -12,6 +12,7 @@ namespace Tests
         {
             Assert.Equal(new ArrayList { "1", "a,b", "say \"hi\"", "x" }, CSV.SplitData("1,\"a,b\",\"say \"\"hi\"\"\",x"));
             Assert.Equal(new ArrayList { "1", "open" }, CSV.SplitData("1,\"open"));
+            Assert.Equal(new ArrayList { "1", "a,b" }, CSV.SplitData("1, \"a,b\""));
             Assert.Empty(CSV.SplitData(""));
             Assert.Equal("say \"\"hi\"\"", CSV.ConvertSaveString("say \"hi\""));
             Assert.Null(CSV.ConvertSaveString(null));

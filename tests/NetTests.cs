@@ -88,7 +88,7 @@ namespace Tests
             using (UdpClient server = new UdpClient(new IPEndPoint(IPAddress.Parse(Settings.Default.ServerAddress), 0)))
             {
                 IPEndPoint program = new IPEndPoint(IPAddress.Loopback, 24100);
-                byte[] first = Server.Frame("auth=ok\r\n").Concat(Server.Frame("uid=1\r\nant=1\r\n")).Concat(Server.Frame("uid=2\r\nant=2\r\n")).ToArray();
+                byte[] first = Server.Frame("auth=ok\r\n").Concat(Server.Frame("uid=1\r\nant=1\r\n")).Concat(Server.Frame("uid=2\r\nant=0\r\nant=2\r\n")).ToArray();
                 server.Send(first, first.Length, program);
                 byte[] body = System.Text.Encoding.UTF8.GetBytes("uid=4\r\n");
                 byte[] second = Server.Frame("uid=3\r\n").Concat(new byte[] { 0x01, 0xF4 }).Concat(body).ToArray();
@@ -143,9 +143,11 @@ namespace Tests
                     Assert.Equal(3, stream.Read(buf, 0, 3));
                     Assert.Equal(new byte[] { 1, 2, 3 }, buf);
 
-                    stream.Write(new byte[] { 9, 8, 7, 6 }, 0, 4);
+                    // Longer than one 4096-byte read.
+                    byte[] burst = Enumerable.Range(0, 5000).Select(i => (byte)i).ToArray();
+                    stream.Write(burst, 0, burst.Length);
                     Assert.True(TestUtil.Pump(() => received != null, 5));
-                    Assert.Equal(new byte[] { 9, 8, 7, 6 }, received);
+                    Assert.Equal(burst, received);
                 }
                 kt.Stop();
             }

@@ -59,5 +59,30 @@ namespace Tests
             };
             timer.Start();
         }
+
+        /// <summary>
+        /// Closes the next message box (under Mono an ordinary Form) from a timer. The function
+        /// returned stops the timer and gives the box's caption, or null when none was shown.
+        /// </summary>
+        public static Func<string> CloseMessageBox()
+        {
+            string caption = null;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
+                {
+                    if (f.GetType().Name == "MessageBoxForm")
+                    {
+                        timer.Stop();
+                        caption = f.Text;
+                        f.Close();
+                    }
+                }
+            };
+            timer.Start();
+            return () => { timer.Stop(); return caption; };
+        }
     }
 }

@@ -25,10 +25,10 @@ namespace BriveRel
 
             do
             {
-                if (string.IsNullOrEmpty(String)) break;
+                if (string.IsNullOrWhiteSpace(String)) break;
 
                 // 前後のスペースを削除
-                String.Trim();
+                String = String.Trim();
 
                 // 先頭が「"」の場合は切り出し方が変わる
                 if (String[0] == '\"')
@@ -95,7 +95,7 @@ namespace BriveRel
                     }
                 }
                 // 切り出した文字の前後のスペースを削除
-                Buf.Trim();
+                Buf = Buf.Trim();
                 // 切り出した文字を配列に入れる
                 List.Add(Buf);
             } while (i != -1);

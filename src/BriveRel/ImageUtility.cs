@@ -48,6 +48,7 @@ namespace BriveRel
             g.DrawImage(srcBmp, new Rectangle(0, 0, duplicatedBmp.Width, duplicatedBmp.Height),
                                 0, 0, srcBmp.Width, srcBmp.Height, GraphicsUnit.Pixel, imgAttr);
             g.Dispose();
+            imgAttr.Dispose();
             // The caller owns the returned bitmap and must dispose it.
             return duplicatedBmp;
         }

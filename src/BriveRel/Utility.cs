@@ -95,7 +95,7 @@ namespace BriveRel
                                 break;
                             }
                         }
-                        retVal = double.Parse(work);
+                        retVal = double.Parse(work, System.Globalization.CultureInfo.InvariantCulture);
                     }
                 }
             }

@@ -82,11 +82,11 @@ namespace Gps
 		{
 			System.Byte nCrc = 0;
 
-			if (s[0] == '$')
+			if (s.Length > 0 && s[0] == '$')
 			{
 				s = s.Substring(1, s.Length -1);
 			}
-			if (s[s.Length - 3] == '*')
+			if (s.Length >= 3 && s[s.Length - 3] == '*')
 			{
 				s = s.Substring(0, s.Length - 3);
 			}

@@ -98,9 +98,10 @@ namespace GpsTransform
                 path = System.Windows.Forms.Application.StartupPath + "\\ParamFull.dat";
             }
 
+            System.IO.FileStream r = null;
             try
             {
-                System.IO.FileStream r = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read);
+                r = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read);
 
                 // A file shorter than the header leaves the table empty and every conversion uses
                 // the fallback.
@@ -136,6 +137,13 @@ namespace GpsTransform
             catch
             {
                 return;
+            }
+            finally
+            {
+                if (r != null)
+                {
+                    r.Close();
+                }
             }
         }
 
@@ -703,9 +711,9 @@ namespace GpsTransform
                 lon = Mod_dlon;//
 
                 // 緯度
-                time1 = interpol1(dLon_00, dLon_01, dLon_10, dLon_11, lon, lat);
+                time1 = interpol1(dLat_00, dLat_01, dLat_10, dLat_11, lon, lat);
                 // 経度
-                time2 = interpol1(dLat_00, dLat_01, dLat_10, dLat_11, lon, lat);
+                time2 = interpol1(dLon_00, dLon_01, dLon_10, dLon_11, lon, lat);
 
                 ret = true;
             }
@@ -784,8 +792,8 @@ namespace GpsTransform
                 }
 
                 // 緯度
-                plus_dLat_Sec = interpol1(dLon_00, dLon_01, dLon_10, dLon_11, mlon, mlat);
-                plus_dLon_Sec = interpol1(dLat_00, dLat_01, dLat_10, dLat_11, mlon, mlat);
+                plus_dLat_Sec = interpol1(dLat_00, dLat_01, dLat_10, dLat_11, mlon, mlat);
+                plus_dLon_Sec = interpol1(dLon_00, dLon_01, dLon_10, dLon_11, mlon, mlat);
             }
 
             // A second lookup is made only while a nonzero shift exists. After the fallback both
@@ -829,8 +837,8 @@ namespace GpsTransform
                     }
 
                     // 線形補間
-                    plus_dLat_Sec = interpol1(dLon_00, dLon_01, dLon_10, dLon_11, mlon, mlat);
-                    plus_dLon_Sec = interpol1(dLat_00, dLat_01, dLat_10, dLat_11, mlon, mlat);
+                    plus_dLat_Sec = interpol1(dLat_00, dLat_01, dLat_10, dLat_11, mlon, mlat);
+                    plus_dLon_Sec = interpol1(dLon_00, dLon_01, dLon_10, dLon_11, mlon, mlat);
 
                     ret = true;
                 }
@@ -921,6 +929,7 @@ namespace GpsTransform
 
                 dst_lon_ms = (int)((dLonDegree) * (3600 * (1000)) + 0.5);
                 dst_lat_ms = (int)((dLatDegree) * (3600 * (1000)) + 0.5);
+                bRet = true;
             }
 
             return bRet;
@@ -972,6 +981,7 @@ namespace GpsTransform
 
                     dst_lon_ms = (int)((dLonDegree) * (3600 * (1000)) + 0.5);
                     dst_lat_ms = (int)((dLatDegree) * (3600 * (1000)) + 0.5);
+                    bRet = true;
                 }
             }
 

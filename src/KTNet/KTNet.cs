@@ -254,17 +254,19 @@ namespace KTNet
 
 			String strRcvAddr = e.Address.ToString();
 			String strRcvPort = String.Format("{0}", e.Port);
-			if (!fStop)
+			// Stop may clear MainForm at any moment, so it is read once.
+			Control form = MainForm;
+			if (!fStop && form != null)
 			{
 				// BeginInvoke does not block this I/O thread, so the UI cannot stall the receive
 				// chain.
-				MainForm.BeginInvoke(CallbackMainForm, strRcvAddr, strRcvPort, receiveBytes, receiveBytes.Length);
+				form.BeginInvoke(CallbackMainForm, strRcvAddr, strRcvPort, receiveBytes, receiveBytes.Length);
 				u.BeginReceive(new AsyncCallback(ReceiveCallback), u);
 			}
 		}
 
 		/// <summary>
-		/// Reads whatever is available in one burst, hex-dumps it, hands the last chunk to the main
+		/// Reads whatever is available in one burst, hex-dumps it, hands the whole burst to the main
 		/// form, and then the thread ends.
 		/// </summary>
 		private void RecvTcpThread()
@@ -301,12 +303,11 @@ namespace KTNet
 			DBG.MSG("{0}", new String(chResult));
 			DBG.MSG("\n");
 
-			if (MainForm != null)
+			Control form = MainForm;
+			if (form != null)
 			{
 				IPEndPoint remote = (IPEndPoint)tcp.Client.RemoteEndPoint;
-				// Passes readBytes and the last read count, so only the final chunk of the burst
-				// is delivered, not the whole content of ms.
-				MainForm.Invoke(CallbackMainForm, remote.Address.ToString(), String.Format("{0}", remote.Port), readBytes, totalReadBytes);
+				form.Invoke(CallbackMainForm, remote.Address.ToString(), String.Format("{0}", remote.Port), ms.ToArray(), (Int32)ms.Length);
 			}
 
 			ms.Close();

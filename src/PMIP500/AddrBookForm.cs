@@ -127,6 +127,7 @@ namespace PMIP500
                     dataGridView1.InvalidateRow(e.RowIndex);
                 }
             }
+            cd.Dispose();
             e.Cancel = true;
         }
 
@@ -213,8 +214,9 @@ namespace PMIP500
             Rectangle box = new Rectangle(rect.X + 6, (e.CellBounds.Y + 3),
                 e.CellBounds.Width - 14, e.CellBounds.Height - 8);
             
-            e.Graphics.FillRectangle(new SolidBrush(dataGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex].Style.ForeColor), box);
-            e.Graphics.DrawRectangle(new Pen(Color.DimGray), box);
+            using (SolidBrush brush = new SolidBrush(dataGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex].Style.ForeColor))
+                e.Graphics.FillRectangle(brush, box);
+            e.Graphics.DrawRectangle(Pens.DimGray, box);
 
             e.Paint(e.ClipBounds, DataGridViewPaintParts.None);
             e.Handled = true;
@@ -339,6 +341,9 @@ namespace PMIP500
                 }
                 catch (Exception ex)
                 {
+                    MessageBox.Show(this, "アドレス帳のインポートに失敗しました。\r\n\r\n" + ex.Message,
+                         Properties.Resources.StringTitle,
+                         MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
             ofd.Dispose();
@@ -376,6 +381,9 @@ namespace PMIP500
                 }
                 catch (Exception ex)
                 {
+                    MessageBox.Show(this, "アドレス帳のエクスポートに失敗しました。\r\n\r\n" + ex.Message,
+                         Properties.Resources.StringTitle,
+                         MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
             sfd.Dispose();

@@ -107,7 +107,7 @@ namespace VelviRio
 			lock (ServerDict)
 			{
                 if (ServerDict.Count == 0) { return nRet; }
-                string[] keyList = new string[10];
+                string[] keyList = new string[ServerDict.Count];
                 ServerDict.Keys.CopyTo(keyList, 0);
 
                 for (int i = 0; i < ServerDict.Count; i++)
@@ -297,7 +297,7 @@ namespace VelviRio
 					}
 					lock (ServerDict)
 					{
-                        string[] keyList = new string[10];
+                        string[] keyList = new string[ServerDict.Count];
                         ServerDict.Keys.CopyTo(keyList, 0);
 
                         for (int j = 0; j < ServerDict.Count; j++)
@@ -332,7 +332,7 @@ namespace VelviRio
 				//
 				// データの追加
 				//
-				Outkvp.Add(strItem, strValue);
+				Outkvp[strItem] = strValue;
 			}
 			//
 			//データの更新 : 該当するデータが見つからない場合は新規データの追加
