@@ -35,9 +35,10 @@ namespace Tests
         }
 
         /// <summary>
-        /// Answers the next file dialog (under Mono an ordinary Form) with path, from a timer.
+        /// From a timer, hands the next open form that match accepts to answer, and stops. Gives
+        /// the timer.
         /// </summary>
-        public static void AnswerFileDialog(string path)
+        static System.Windows.Forms.Timer AnswerNextForm(Func<Form, bool> match, Action<Form> answer)
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
             timer.Interval = 100;
@@ -45,19 +46,31 @@ namespace Tests
             {
                 foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
                 {
-                    if (f.GetType().FullName.Contains("CommonDialog") && f.AcceptButton != null)
+                    if (match(f))
                     {
                         timer.Stop();
-                        foreach (Control c in f.Controls)
-                        {
-                            if (c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown)
-                                c.Text = path;
-                        }
-                        ((Button)f.AcceptButton).PerformClick();
+                        answer(f);
                     }
                 }
             };
             timer.Start();
+            return timer;
+        }
+
+        /// <summary>
+        /// Answers the next file dialog (under Mono an ordinary Form) with path, from a timer.
+        /// </summary>
+        public static void AnswerFileDialog(string path)
+        {
+            AnswerNextForm(f => f.GetType().FullName.Contains("CommonDialog") && f.AcceptButton != null, f =>
+            {
+                foreach (Control c in f.Controls)
+                {
+                    if (c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown)
+                        c.Text = path;
+                }
+                ((Button)f.AcceptButton).PerformClick();
+            });
         }
 
         /// <summary>
@@ -67,21 +80,11 @@ namespace Tests
         public static Func<string> CloseMessageBox()
         {
             string caption = null;
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-            timer.Interval = 100;
-            timer.Tick += delegate
+            System.Windows.Forms.Timer timer = AnswerNextForm(f => f.GetType().Name == "MessageBoxForm", f =>
             {
-                foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
-                {
-                    if (f.GetType().Name == "MessageBoxForm")
-                    {
-                        timer.Stop();
-                        caption = f.Text;
-                        f.Close();
-                    }
-                }
-            };
-            timer.Start();
+                caption = f.Text;
+                f.Close();
+            });
             return () => { timer.Stop(); return caption; };
         }
     }
