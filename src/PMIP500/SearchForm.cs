@@ -13,7 +13,6 @@ namespace PMIP500
 			InitializeComponent();
 		}
 
-		#region #A080430 ok
 		/// <summary> 
 		/// 必要なデザイナ変数です。
 		/// </summary>
@@ -70,8 +69,6 @@ namespace PMIP500
 			this.PerformLayout();
 
 		}
-		#endregion
-
 		#endregion
 	}
 
