@@ -67,8 +67,7 @@ namespace VelviRio
 			string strBase = string.Format("{0}@{1}", strAdmin, strPass);
 			byte[] msg = System.Text.Encoding.UTF8.GetBytes(strBase);
 			MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
-			byte[] result = md5.ComputeHash(msg);
-			md5Hash = result;
+			md5Hash = md5.ComputeHash(msg);
 			md5.Clear();
 			DBG.MSG("\n");
 		}
@@ -112,12 +111,9 @@ namespace VelviRio
 
                 for (int i = 0; i < ServerDict.Count; i++)
                 {
-                    Dictionary<string, int> dict = ServerDict;
-                    Dictionary<string, int> tmp = dict;
-                    string Server = (string)keyList.GetValue(i);
-                    string tmpS = Server;
-                    dict[Server] = tmp[tmpS] + 1;
-                    kt.Send((string)keyList.GetValue(i), 24100, md5Hash, md5Hash.Length, true);
+                    string Server = keyList[i];
+                    ServerDict[Server] = ServerDict[Server] + 1;
+                    kt.Send(Server, 24100, md5Hash, md5Hash.Length, true);
                 }
 			}
 			nRet = 0;
@@ -141,7 +137,7 @@ namespace VelviRio
                     kt.Stop();
                 }
 
-                KTNet.KTNet.ToMainFormEventHandler handler = new KTNet.KTNet.ToMainFormEventHandler(OnEvnetSubThread);
+                KTNet.KTNet.ToMainFormEventHandler handler = new KTNet.KTNet.ToMainFormEventHandler(OnEventSubThread);
                 kt = new KTNet.KTNet(main, handler, false, "0", "24100");
 
                 if (kt.Start() < 0)
@@ -153,8 +149,8 @@ namespace VelviRio
                 }
                 else
                 {
-                    Thread ThrOver = new Thread(ParseThread);
-                    ThrOver.Start();
+                    Thread ThrParse = new Thread(ParseThread);
+                    ThrParse.Start();
                     Received.Clear();
                     foreach (KeyValuePair<string, int> Ser in ServerDict)
                     {
@@ -187,7 +183,7 @@ namespace VelviRio
 			}
 		}
 
-		private void OnEvnetSubThread(string strRcvAddr, string strRcvPort, byte[] sender, int Length)
+		private void OnEventSubThread(string strRcvAddr, string strRcvPort, byte[] sender, int Length)
 		{
 			lock (ServerDict)
 			{
@@ -205,69 +201,66 @@ namespace VelviRio
 			{
 				return;
 			}
-			RecvData arrayData = new RecvData(strRcvAddr, strRcvPort, data, len);
+			RecvData recvData = new RecvData(strRcvAddr, strRcvPort, data, len);
 
 			lock (Received)
 			{
-				Received.Add(arrayData);
+				Received.Add(recvData);
 			}
 		}
 		bool fStop;
 		bool IsConnect;
 		void ParseThread()
 		{
-			// 初回受信時間
-			long FirstTime = DateTime.Now.Ticks;
-
 			while (true)
 			{
-				int Start = 0;
+				int nPos = 0;
 				if (fStop)
 				{
 					break;
 				}
-				RecvData recvArray;
+				RecvData recvData;
 
 				lock (Received)
 				{
 					if (Received.Count <= 0)
 					{
-						recvArray = null;
+						recvData = null;
 					}
 					else
 					{
-						recvArray = (RecvData)Received[0];
+						recvData = (RecvData)Received[0];
 						Received.RemoveAt(0);
 					}
 				}
 
-				if (recvArray == null)
+				if (recvData == null)
 				{
 					Thread.Sleep(100);
 					continue;
 				}
-				int count = recvArray.len;
-				byte[] byte0 = recvArray.data;
-				string strAddr = recvArray.strAddr;
-				string strPort = recvArray.strPort;
+				int count = recvData.len;
+				byte[] byteData = recvData.data;
+				string strAddr = recvData.strAddr;
+				string strPort = recvData.strPort;
 
-				while (Start < count)
+				while (nPos < count)
 				{
 					int nRecvLen = 0;
 					byte[] byteLen = new byte[2];
-					Buffer.BlockCopy(byte0, Start, byteLen, 0, 2);
+					Buffer.BlockCopy(byteData, nPos, byteLen, 0, 2);
 					Array.Reverse(byteLen);
 					nRecvLen = BitConverter.ToInt16(byteLen, 0);
-					Start += 2;
+					nPos += 2;
 					// 受信の長さの確認 失敗の場合ループを抜ける
-					if (nRecvLen < 0 || ((count - Start) < nRecvLen))
+					if (nRecvLen < 0 || ((count - nPos) < nRecvLen))
 					{
 						break;
 					}
 					byte[] byteStr = new byte[nRecvLen];
-					Buffer.BlockCopy(byte0, Start, byteStr, 0, nRecvLen);
+					Buffer.BlockCopy(byteData, nPos, byteStr, 0, nRecvLen);
 					Parse(strAddr, strPort, byteStr, nRecvLen);
-					Start += nRecvLen;
+					nPos += nRecvLen;
 				}
 			}
 		}
@@ -302,7 +295,7 @@ namespace VelviRio
 
                         for (int j = 0; j < ServerDict.Count; j++)
                         {
-                            string Server = (string)keyList.GetValue(j);
+                            string Server = keyList[j];
                             ServerDict[Server] = 0;
                         }
 					}
@@ -428,12 +421,12 @@ namespace VelviRio
 		}
 		public Dictionary<string, UserData> GetUserData()
 		{
-			Dictionary<string,UserData> ArrayList;
+			Dictionary<string,UserData> dictUsers;
 			lock (Users)
 			{
-				ArrayList = Users;
+				dictUsers = Users;
 			}
-			return ArrayList;
+			return dictUsers;
 		}
 		public bool IsConnecting()
 		{
