@@ -71,7 +71,7 @@ namespace KTNet
 				if (UseTcp)
 				{
 					if (String.Compare(ServerIp, String.Empty) == 0 || ServerPort == 0)
-						return (Int32)(-1);
+						return -1;
 					tcp = new TcpClient(ServerIp, ServerPort);
 					DBG.MSG("サーバー({0}:{1})と接続しました({2}:{3})。\n", ((IPEndPoint)tcp.Client.RemoteEndPoint).Address, ((IPEndPoint)tcp.Client.RemoteEndPoint).Port, ((IPEndPoint)tcp.Client.LocalEndPoint).Address, ((IPEndPoint)tcp.Client.LocalEndPoint).Port);
 					RecvThread = new Thread(new ThreadStart(this.RecvTcpThread));
@@ -83,9 +83,8 @@ namespace KTNet
 					udp = new UdpClient(localEP);
 
 					Socket socket = udp.Client;
-					Int32 constIOC_VENDOR = SIO_UDP_CONNRESET;
 					Byte[] justFalse = new Byte[4];
-					try { socket.IOControl(constIOC_VENDOR, justFalse, null); }
+					try { socket.IOControl(SIO_UDP_CONNRESET, justFalse, null); }
 					catch (SocketException) { }
 
 				
@@ -95,13 +94,13 @@ namespace KTNet
 			}
 			catch (Exception e)
 			{
-				return (Int32)(-1);
+				return -1;
 			}
 			RecvThread.Start();
 			fIsStop = false;
 			DBG.MSG("ソケット作成成功\n");
 
-			return (Int32)0;
+			return 0;
 		}
 		/// <summary>
 		/// Stop waits until the receive thread sets fIsStop. For TCP, the thread is aborted and the
@@ -124,7 +123,7 @@ namespace KTNet
 			while (!fIsStop)
 				Thread.Sleep(50);
 
-			return (Int32)0;
+			return 0;
 		}
 
 
@@ -161,11 +160,11 @@ namespace KTNet
 
 			try
 			{
-				IPAddress[] ax;
+				IPAddress[] addresses;
 				// The first resolved address is used. That address is ignored for TCP, which
 				// writes to the connected stream.
-				ax = Dns.GetHostAddresses(strDst);
-				strDst = ax[0].ToString();
+				addresses = Dns.GetHostAddresses(strDst);
+				strDst = addresses[0].ToString();
 				if (udp != null)
 				{
 					udp.Send(data, len, strDst, dstPort);
@@ -207,9 +206,9 @@ namespace KTNet
 			}
 			catch (Exception e)
 			{
-				return (Int32)(-1);
+				return -1;
 			}
-			return (Int32)(-1);
+			return -1;
 		}
 
 		const int RCV_BUF_SZ = 4096;
@@ -277,18 +276,18 @@ namespace KTNet
 
 			MemoryStream ms = new MemoryStream();
 			Byte[] readBytes = new Byte[RCV_BUF_SZ];
-			Int32 totalReadBytes = 0;
+			Int32 readLength = 0;
 			do
 			{
-				totalReadBytes = stream.Read(readBytes, 0, readBytes.Length);
-				if (totalReadBytes == 0)
+				readLength = stream.Read(readBytes, 0, readBytes.Length);
+				if (readLength == 0)
 				{
 					DBG.MSG("サーバーが切断しました。\n");
 					break;
 				}
 				else
 				{
-					ms.Write(readBytes, 0, totalReadBytes);
+					ms.Write(readBytes, 0, readLength);
 				}
 			} while (stream.DataAvailable);
 
@@ -297,10 +296,7 @@ namespace KTNet
 			for (Int32 i = 0; i < ms.Length; i++)
 				strBuf += string.Format("{0:X2} ", ms.GetBuffer()[i]);
 
-			Char[] chResult = new Char[strBuf.Length];
-			chResult = strBuf.ToCharArray(0, strBuf.Length);
-
-			DBG.MSG("{0}", new String(chResult));
+			DBG.MSG("{0}", strBuf);
 			DBG.MSG("\n");
 
 			Control form = MainForm;
