@@ -84,9 +84,9 @@ namespace GpsTransform
             // The first 16 bytes of the file must match this header exactly, or nothing is loaded.
             byte[] check_sum = { (byte)0x98, (byte)0xf2, (byte)0x73, (byte)0x35, (byte)0x2c, (byte)0xee, (byte)0x40, (byte)0xa0, (byte)0x8a, (byte)0x5b, (byte)0x11, (byte)0x90, (byte)0x79, (byte)0xa9, (byte)0xa7, (byte)0xad };
             byte[] dat = new byte[16];
-            int ninTmp = 0;
-            double dTmp1 = 0;
-            double dTmp2 = 0;
+            int nMeshCode = 0;
+            double dLat = 0;
+            double dLon = 0;
 
             //リソースパラメーター
             if (is_altalio_tky2jgd_par)
@@ -124,14 +124,14 @@ namespace GpsTransform
                     {
                         break;
                     }
-                    ninTmp = BitConverter.ToInt32(dat, 0);
-                    dTmp1 = BitConverter.ToSingle(dat, 4);
-                    dTmp2 = BitConverter.ToSingle(dat, 8);
+                    nMeshCode = BitConverter.ToInt32(dat, 0);
+                    dLat = BitConverter.ToSingle(dat, 4);
+                    dLon = BitConverter.ToSingle(dat, 8);
 
                     // The first single in the record is stored as the latitude shift and the
                     // second as the longitude shift. A duplicate code makes Add throw, which ends
                     // the load with only the records before it kept.
-                    m_MeshDataMap.Add(ninTmp, new CMeshData(dTmp2, dTmp1));
+                    m_MeshDataMap.Add(nMeshCode, new CMeshData(dLon, dLat));
                 }
             }
             catch
@@ -219,43 +219,33 @@ namespace GpsTransform
             k = (MeshCode / 10) % 10;
             int l = MeshCode % 10;
 
-            int i = Lat_Mesh_100;
-            int Latc = Lon_Mesh_100;
-            int j;
-            int LonCom;
-            int Lonc;
-
-            j = Lat_Mesh;
-            LonCom = Lon_Mesh_10;
-            Lonc = l;
+            int Lat_Mesh_100_tmp = Lat_Mesh_100;
+            int Lon_Mesh_100_tmp = Lon_Mesh_100;
+            int Lat_Mesh_tmp = Lat_Mesh;
+            int Lon_Mesh_10_tmp = Lon_Mesh_10;
+            int k_tmp = k;
+            int l_tmp = l;
 
             //メッシュの隣接メッシュコードを抽出する
             // 1-(1)----
             if (!is_altalio_tky2jgd_par && (l != 9))
             {
-                Lonc = l + 1;
+                l_tmp = l + 1;
             }
             else if (Lon_Mesh_10 != 7)
             {
-                LonCom = Lon_Mesh_10 + 1;
+                Lon_Mesh_10_tmp = Lon_Mesh_10 + 1;
             }
             else
             {
-                LonCom = 0; Latc = Lon_Mesh_100 + 1;
+                Lon_Mesh_10_tmp = 0; Lon_Mesh_100_tmp = Lon_Mesh_100 + 1;
             }
 
-            int Lat_Mesh_100_tmp = i;
-            int Lon_Mesh_100_tmp = Latc;
-            int Lat_Mesh_tmp = j;
-            int Lon_Mesh_10_tmp = LonCom;
-            int k_tmp = k;
-            int l_tmp = Lonc;
+            int Mesh_100 = Lat_Mesh_100_tmp * 100 + Lon_Mesh_100_tmp;
+            int Mesh_10 = Lat_Mesh_tmp * 10 + Lon_Mesh_10_tmp;
+            int Mesh_1 = k_tmp * 10 + l_tmp;
 
-            int Lat_Mesh_100_36 = Lat_Mesh_100_tmp * 100 + Lon_Mesh_100_tmp;
-            int Lon_Mesh_10_36 = Lat_Mesh_tmp * 10 + Lon_Mesh_10_tmp;
-            int l_36 = k_tmp * 10 + l_tmp;
-
-            TMeshCode[0] = Lat_Mesh_100_36 * 10000 + Lon_Mesh_10_36 * 100 + l_36;
+            TMeshCode[0] = Mesh_100 * 10000 + Mesh_10 * 100 + Mesh_1;
 
             //1-(2)|
             Lat_Mesh_100_tmp = Lat_Mesh_100;
@@ -278,11 +268,11 @@ namespace GpsTransform
                 Lat_Mesh_tmp = 0; Lat_Mesh_100_tmp = Lat_Mesh_100 + 1;
             }
 
-            Lat_Mesh_100_36 = Lat_Mesh_100_tmp * 100 + Lon_Mesh_100_tmp;
-            Lon_Mesh_10_36 = Lat_Mesh_tmp * 10 + Lon_Mesh_10_tmp;
-            l_36 = k_tmp * 10 + l_tmp;
+            Mesh_100 = Lat_Mesh_100_tmp * 100 + Lon_Mesh_100_tmp;
+            Mesh_10 = Lat_Mesh_tmp * 10 + Lon_Mesh_10_tmp;
+            Mesh_1 = k_tmp * 10 + l_tmp;
 
-            TMeshCode[1] = Lat_Mesh_100_36 * 10000 + Lon_Mesh_10_36 * 100 + l_36;
+            TMeshCode[1] = Mesh_100 * 10000 + Mesh_10 * 100 + Mesh_1;
 
             //1-(3)|_
             Lat_Mesh_100_tmp = Lat_Mesh_100;
@@ -318,11 +308,11 @@ namespace GpsTransform
                 Lat_Mesh_tmp = 0; Lat_Mesh_100_tmp = Lat_Mesh_100 + 1;
             }
 
-            Lat_Mesh_100_36 = Lat_Mesh_100_tmp * 100 + Lon_Mesh_100_tmp;
-            Lon_Mesh_10_36 = Lat_Mesh_tmp * 10 + Lon_Mesh_10_tmp;
-            l_36 = k_tmp * 10 + l_tmp;
+            Mesh_100 = Lat_Mesh_100_tmp * 100 + Lon_Mesh_100_tmp;
+            Mesh_10 = Lat_Mesh_tmp * 10 + Lon_Mesh_10_tmp;
+            Mesh_1 = k_tmp * 10 + l_tmp;
 
-            TMeshCode[2] = Lat_Mesh_100_36 * 10000 + Lon_Mesh_10_36 * 100 + l_36;
+            TMeshCode[2] = Mesh_100 * 10000 + Mesh_10 * 100 + Mesh_1;
 
             return TMeshCode;
         }
@@ -396,11 +386,11 @@ namespace GpsTransform
             }
             else
             {
-                int Lat_Mesh_100_36 = Lat_Mesh_100 * 100 + Lon_Mesh_100;
-                int Lon_Mesh_10_36 = Lat_Mesh * 10 + Lon_Mesh_10;
-                int k_36 = k * 10 + i;
+                int Mesh_100 = Lat_Mesh_100 * 100 + Lon_Mesh_100;
+                int Mesh_10 = Lat_Mesh * 10 + Lon_Mesh_10;
+                int Mesh_1 = k * 10 + i;
 
-                MeshCode = Lat_Mesh_100_36 * 10000 + Lon_Mesh_10_36 * 100 + k_36;
+                MeshCode = Mesh_100 * 10000 + Mesh_10 * 100 + Mesh_1;
             }
 
             return (MeshCode);
@@ -451,7 +441,7 @@ namespace GpsTransform
         private static void BLHXYZcalc(double Brad, double ALrad, double H,
                 out double X, out double Y, out double Z, CEllipPar EP)
         {
-            double a, b, c, d, e, f, g, m;
+            double a, b, e, f, g, m;
             double a1 = EP.a;
             double s = EP.e;
             a = Math.Cos(Brad);
@@ -468,12 +458,12 @@ namespace GpsTransform
         private static void XYZBLHcalc(double X, double Y, double Z, out double Brad,
                         out double ALrad, out double H, CEllipPar EP)
         {
-            double a, b, c, d, e, f, g, m;
+            double a, b, e, f, g, m;
             double a2 = EP.a;
             double f1 = EP.f1;
             double s = EP.e;
 
-            a = (double)((X) * (X) + (Y) * (Y));
+            a = (X) * (X) + (Y) * (Y);
             b = Math.Sqrt(a);
 
             // Avoids a division by zero. With X < 0, the angle is then shifted by pi into the
@@ -496,7 +486,7 @@ namespace GpsTransform
                 ALrad = ALrad - TWO_PI;
             }
 
-            e = Math.Sqrt(a + (double)(Z) * (Z));
+            e = Math.Sqrt(a + (Z) * (Z));
             // A closed-form, non-iterative inverse that uses a parametric latitude estimate.
             f = Math.Atan(Z / b * (1 - 1 / f1 + s * a2 / e));
             g = Math.Sin(f);
@@ -515,34 +505,34 @@ namespace GpsTransform
         /// </summary>
         private static void xyz2xyz(double X1, double Y1, double Z1, out double X2, out double Y2, out double Z2)
         {
-            double ax, by, cz, sita1, sita2, srt;
+            double ax, by, cz, dX, dY, dZ;
 
             ax = -14641.4;
             by = 50733.7;
             cz = 68050.7;
-            sita1 = ax * 0.01;
-            sita2 = by * 0.01;
-            srt = cz * 0.01;
+            dX = ax * 0.01;
+            dY = by * 0.01;
+            dZ = cz * 0.01;
 
-            X2 = X1 + sita1 * 1.0;
-            Y2 = Y1 + sita2 * 1.0;
-            Z2 = Z1 + srt * 1.0;
+            X2 = X1 + dX;
+            Y2 = Y1 + dY;
+            Z2 = Z1 + dZ;
         }
 
         private static void xyz2xyzR(double X1, double Y1, double Z1, out double X2, out double Y2, out double Z2)
         {
-            double ta, tb, tc, tsita1, tsita2, tsrt;
+            double ta, tb, tc, dX, dY, dZ;
 
             ta = 14641.4;
             tb = -50733.7;
             tc = -68050.7;
-            tsita1 = ta * 0.01;
-            tsita2 = tb * 0.01;
-            tsrt = tc * 0.01;
+            dX = ta * 0.01;
+            dY = tb * 0.01;
+            dZ = tc * 0.01;
 
-            X2 = X1 + tsita1 * 1.0;
-            Y2 = Y1 + tsita2 * 1.0;
-            Z2 = Z1 + tsrt * 1.0;
+            X2 = X1 + dX;
+            Y2 = Y1 + dY;
+            Z2 = Z1 + dZ;
         }
 
         /// <summary>
@@ -553,8 +543,8 @@ namespace GpsTransform
         {
             double dlat, dlon;
 
-            dlon = (double)(lat);
-            dlat = (double)(lon);
+            dlon = lat;
+            dlat = lon;
 
             dlon /= (3600 * 1000); // lon of unit is degree.
             dlat /= (3600 * 1000); // lat of unit is degree.
@@ -597,8 +587,8 @@ namespace GpsTransform
             double dlat, dlon;
             double lonret, latret;
 
-            dlon = (double)(lat);
-            dlat = (double)(lon);
+            dlon = lat;
+            dlat = lon;
 
             dlon /= (3600 * 1000); // lon of unit is degree.
             dlat /= (3600 * 1000); // lat of unit is degree.
@@ -657,8 +647,6 @@ namespace GpsTransform
 
             double dlat, dlon;
             double Mod_dlat, Mod_dlon;
-            double lon;
-            double lat;
 
             //ミリ秒単位をdegreeに戻す
             dlon = ms2Deg(src_lon_ms);
@@ -678,12 +666,12 @@ namespace GpsTransform
             //dLat_11, dLon_11を求める
             double dLat_00, dLat_01, dLat_10, dLat_11;
             double dLon_00, dLon_01, dLon_10, dLon_11;
-            double time1 = 0;
-            double time2 = 0;
+            double dLat_Sec = 0;
+            double dLon_Sec = 0;
 
             if (GetMeshData(meshCode, out dLon_00, out dLat_00) == false)
             {
-                // On this path time1 and time2 stay at 0, so only the geometric result is written
+                // On this path dLat_Sec and dLon_Sec stay at 0, so only the geometric result is written
                 // back out.
                 Tokyo97toITRF94(dlat, dlon, out dlat, out dlon);
             }
@@ -707,19 +695,16 @@ namespace GpsTransform
                     dLat_11 = dLat_00;
                 }
 
-                lat = Mod_dlat;//
-                lon = Mod_dlon;//
-
                 // 緯度
-                time1 = interpol1(dLat_00, dLat_01, dLat_10, dLat_11, lon, lat);
+                dLat_Sec = interpol1(dLat_00, dLat_01, dLat_10, dLat_11, Mod_dlon, Mod_dlat);
                 // 経度
-                time2 = interpol1(dLon_00, dLon_01, dLon_10, dLon_11, lon, lat);
+                dLon_Sec = interpol1(dLon_00, dLon_01, dLon_10, dLon_11, Mod_dlon, Mod_dlat);
 
                 ret = true;
             }
 
-            dst_lat_ms = (int)((dlat + sec2Deg(time1)) * (3600 * 1000) + 0.5);
-            dst_lon_ms = (int)((dlon + sec2Deg(time2)) * (3600 * 1000) + 0.5);
+            dst_lat_ms = (int)((dlat + sec2Deg(dLat_Sec)) * (3600 * 1000) + 0.5);
+            dst_lon_ms = (int)((dlon + sec2Deg(dLon_Sec)) * (3600 * 1000) + 0.5);
 
             return (ret);
         }
