@@ -120,12 +120,12 @@ namespace Gps
 				string str = "----/--/-- ";          // GPSの時刻を取得できていない場合は日付が決められないのであり得ない日付("----/--/--")を設定しておく
 				// With no date, only the hour is shifted by a fixed 9 and wrapped past 24, so 20
 				// becomes 05. Minutes and seconds stay as received.
-				int tyear = BriveRel.Utility._ttoi(hour) + 9;
-				if(tyear >= 24)
+				int thour = BriveRel.Utility._ttoi(hour) + 9;
+				if(thour >= 24)
 				{
-					tyear -= 24;
+					thour -= 24;
 				}
-				str += string.Format("{0:00}:{1}:{2}", tyear, mini, secd);
+				str += string.Format("{0:00}:{1}:{2}", thour, mini, secd);
 				m_DataDct.Add("localtime",str);
 			}
 		}
@@ -154,17 +154,17 @@ namespace Gps
 						string str;
 						string hour = string.Empty,
 						       sec  = string.Empty,
-						       ms   = string.Empty;
+						       min  = string.Empty;
 						str = string.Empty;
 						if(m_DataDct[strName].Length >= 6)
 						{
 							hour = m_DataDct[strName].Substring(0, 2);
-							ms   = m_DataDct[strName].Substring(2, 2);
+							min  = m_DataDct[strName].Substring(2, 2);
 							sec  = m_DataDct[strName].Substring(4, 2);
 							m_DataDct.Add("hour", hour);
-							m_DataDct.Add("min", ms);
+							m_DataDct.Add("min", min);
 							m_DataDct.Add("sec", sec);
-							str = string.Format("{0}:{1}:{2}", hour, ms, sec);
+							str = string.Format("{0}:{1}:{2}", hour, min, sec);
 							m_DataDct.Add(strTitle, str);
 						}
 						break;
