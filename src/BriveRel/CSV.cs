@@ -18,7 +18,6 @@ namespace BriveRel
         public static ArrayList SplitData(String String)
         {
             String Buf;
-            String Buf2;
             int i;
 
             ArrayList List = new ArrayList();
@@ -68,8 +67,7 @@ namespace BriveRel
                         }
                     }
                     Buf = String.Substring(0, i);
-                    Buf2 = Buf.Replace("\"\"", "\"");
-                    Buf = Buf2;
+                    Buf = Buf.Replace("\"\"", "\"");
                     String = String.Substring(Math.Min(i + 1, String.Length));
                     // Text between the closing quote and the next comma is dropped.
                     i = String.IndexOf(",");

@@ -18,7 +18,7 @@ namespace BriveRel
             Graphics g = Graphics.FromImage(duplicatedBmp);
 
             // アルファ値の設定
-            float alpha = (float)AlphaPercent / 100.0F;
+            float alpha = AlphaPercent / 100.0F;
             // AlphaPercent is clamped to 0 to 100. For example, 50 gives alpha 0.5.
             if (alpha > 1.0F)
                 alpha = 1.0F;

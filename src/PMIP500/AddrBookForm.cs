@@ -98,7 +98,7 @@ namespace PMIP500
                 dataGridView1.Rows[i].Cells[(int)COLUMN_ADDR.COLUMN_ID].Value = book.strID;
                 dataGridView1.Rows[i].Cells[(int)COLUMN_ADDR.COLUMN_NAME].Value = book.strName;
                 dataGridView1.Rows[i].Cells[(int)COLUMN_ADDR.COLUMN_TYPE].Value = Type2Disp(book.strType);
-                ((DataGridViewComboBoxCell)dataGridView1.Rows[i].Cells[(int)COLUMN_ADDR.COLUMN_STR_GROUP]).Value = book.m_strGroup;
+                dataGridView1.Rows[i].Cells[(int)COLUMN_ADDR.COLUMN_STR_GROUP].Value = book.m_strGroup;
                 Color color = book.GetFrameColor();
                 // Alpha is forced to 255 so the swatch is drawn opaque whatever alpha the entry
                 // holds.
@@ -169,7 +169,7 @@ namespace PMIP500
                     if (id.Length == 0) 
                         break;
 
-                    Int32 nval = BriveRel.Utility._ttoi(e.FormattedValue.ToString());
+                    Int32 nval = BriveRel.Utility._ttoi(id);
                     if ((nval < 1) || (nval > 60000))
                     {
                         // CancelEdit restores the previous value before the message box takes
@@ -210,8 +210,7 @@ namespace PMIP500
 
 
             e.Paint(e.ClipBounds, e.PaintParts & DataGridViewPaintParts.All);
-            Rectangle rect = e.CellBounds;
-            Rectangle box = new Rectangle(rect.X + 6, (e.CellBounds.Y + 3),
+            Rectangle box = new Rectangle(e.CellBounds.X + 6, (e.CellBounds.Y + 3),
                 e.CellBounds.Width - 14, e.CellBounds.Height - 8);
             
             using (SolidBrush brush = new SolidBrush(dataGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex].Style.ForeColor))
@@ -262,8 +261,8 @@ namespace PMIP500
             {
                 try
                 {
-                    string[] arrays = System.IO.File.ReadAllLines(ofd.FileName, Encoding.GetEncoding("Shift_JIS"));
-                    if (arrays != null)
+                    string[] lines = System.IO.File.ReadAllLines(ofd.FileName, Encoding.GetEncoding("Shift_JIS"));
+                    if (lines != null)
                     {
                         // Every row is reset first, so rows not named in the file end up blank
                         // with the default type, group 1 and red.
@@ -276,9 +275,9 @@ namespace PMIP500
                             dataGridView1.Rows[i].Cells[(int)COLUMN_ADDR.COLUMN_COL_GROUP].Style.ForeColor = System.Drawing.Color.Red;
                         }
 
-                        for (int i = 0; i < arrays.Length; i++)
+                        for (int i = 0; i < lines.Length; i++)
                         {
-                            string strLine = arrays[i];
+                            string strLine = lines[i];
 
                             System.Collections.ArrayList items = BriveRel.CSV.SplitData(strLine);
                             // The line format is No,ID,Name[,Type[,Group[,Colour]]], where No is

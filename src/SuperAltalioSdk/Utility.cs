@@ -139,12 +139,7 @@ namespace SuperAltalioSdk
         /// <returns>クライアント座標</returns>
         public Point PointToClient(Point Pos)
         {
-            Point[] DstClientPoint;
-
-            DstClientPoint = new Point[1];
-            // Requires m_MpgMap to be a Windows Forms Control, otherwise the cast throws.
-            DstClientPoint[0] = ((System.Windows.Forms.Control)this.m_MpgMap).PointToClient(Pos);
-            return DstClientPoint[0];
+            return this.m_MpgMap.PointToClient(Pos);
         }
 
         /// <summary>
@@ -154,11 +149,7 @@ namespace SuperAltalioSdk
         /// <returns>スクリーン座標</returns>
         public Point PointToScreen(Point Pos)
         {
-            Point[] DstScreenPoint;
-
-            DstScreenPoint = new Point[1];
-            DstScreenPoint[0] = ((System.Windows.Forms.Control)this.m_MpgMap).PointToScreen(Pos);
-            return DstScreenPoint[0];
+            return this.m_MpgMap.PointToScreen(Pos);
         }
 
         //----------------------------------------------------------------------
@@ -603,7 +594,7 @@ namespace SuperAltalioSdk
 			}
 
             // 信号レベル設定
-            if (Signal < (int)strSignals.Length)
+            if (Signal < strSignals.Length)
             {
                 text.strSignal = strSignals[Signal];
             }
